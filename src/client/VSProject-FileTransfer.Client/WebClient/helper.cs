@@ -18,7 +18,7 @@ namespace LANTELIX.FileTransfer.Client.WebClient
         {
             using (var client = new OGWebClient(30))
             {
-                var contentDefinition = client.DownloadString("https://updates.example/getLANTELIX.FileTransfer.Definition.ini");
+                var contentDefinition = client.DownloadString(Environment.GetEnvironmentVariable("FILETRANSFER_DEFINITION_URL") ?? "https://updates.example/getLANTELIX.FileTransfer.Definition.ini");
                 if (!string.IsNullOrEmpty(contentDefinition))
                 {
                     var split = contentDefinition.Split('|');
