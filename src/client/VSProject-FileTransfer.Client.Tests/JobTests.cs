@@ -40,6 +40,7 @@ namespace LANTELIX.FileTransfer.Client.Tests
             Assert.True(Helper.DownloadFile(updateInfo.DownloadPath, path));
             Assert.Equal(File.ReadAllBytes(typeof(UploadForm).Assembly.Location), File.ReadAllBytes(path));
             Assert.False(Helper.DownloadFile(updateInfo.DownloadPath + ".fehlt", path));
+            Assert.False(System.Net.ServicePointManager.SecurityProtocol.HasFlag(System.Net.SecurityProtocolType.Ssl3));
         }
     }
 }
