@@ -9,7 +9,7 @@ namespace LANTELIX.FileTransfer.Client
 {
     static class Program
     {
-        public static string FilenamePreset = default(string);
+        public static string FilenamePreset;
 
         [STAThread]
         static void Main(string[] args)
