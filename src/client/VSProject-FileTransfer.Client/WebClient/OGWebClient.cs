@@ -18,7 +18,7 @@ namespace LANTELIX.FileTransfer.Client.WebClient
 
         protected override WebRequest GetWebRequest(Uri uri)
         {
-            ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls11;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11;
             WebRequest webRequest = base.GetWebRequest(uri);
             webRequest.Timeout = this.Timeout * 1000;
             return webRequest;
